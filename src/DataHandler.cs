@@ -1,8 +1,8 @@
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Pdf;
 using CytaTix.ListContents;
 using System;
 using System.IO;
@@ -692,7 +692,7 @@ namespace CytaTix
         {
             // Unicode is enabled and fonts are always embedded, so the PDF renders the same
             // without Calibri or Arial installed on the reading machine.
-            PdfDocumentRenderer renderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Always);
+            PdfDocumentRenderer renderer = new PdfDocumentRenderer(true);
             Document document = CreateDocument(yearexport, car, month);
 
             renderer.Document = document;
