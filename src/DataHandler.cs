@@ -389,7 +389,7 @@ namespace CytaTix
                         // are parsed with the current culture, the same culture SaveMonth uses to
                         // write them, so a file moved between machines with different decimal
                         // separators may fail to parse or parse to other values.
-                        Vars.data_list.Add(new FuelData_Content { Date = inputFile.ReadLine(), Volume_l = float.Parse(inputFile.ReadLine()), Price = float.Parse(inputFile.ReadLine()), KM = long.Parse(inputFile.ReadLine()), Price_p_l = float.Parse(inputFile.ReadLine()), KM_p_l = float.Parse(inputFile.ReadLine()), Price_p_km = float.Parse(inputFile.ReadLine()), Verbrauch = float.Parse(inputFile.ReadLine()) });
+                        Vars.data_list.Add(new FuelData_Content { Date = inputFile.ReadLine(), Volume_l = float.Parse(inputFile.ReadLine()), Price = float.Parse(inputFile.ReadLine()), KM = float.Parse(inputFile.ReadLine()), Price_p_l = float.Parse(inputFile.ReadLine()), KM_p_l = float.Parse(inputFile.ReadLine()), Price_p_km = float.Parse(inputFile.ReadLine()), Verbrauch = float.Parse(inputFile.ReadLine()) });
                     }
                     inputFile.Dispose();
                 }
@@ -522,9 +522,8 @@ namespace CytaTix
 
                 while (!inputFile.EndOfStream)
                 {
-                    // The old KM value is parsed as float and assigned to KM, while
-                    // LoadCreate_Month parses KM with long.Parse. If the assignment converts to an
-                    // integral type, the compiler rejects it unless KM is float or double.
+                    // The old KM value is parsed as float, as LoadCreate_Month reads it back, so
+                    // decimal kilometres survive the import.
                     list.Add(new FuelData_Content { Date = inputFile.ReadLine(), Volume_l = float.Parse(inputFile.ReadLine()), Price = float.Parse(inputFile.ReadLine()), KM = float.Parse(inputFile.ReadLine()), Price_p_l = float.Parse(inputFile.ReadLine()), KM_p_l = float.Parse(inputFile.ReadLine()), Price_p_km = float.Parse(inputFile.ReadLine()), Verbrauch = float.Parse(inputFile.ReadLine()) });
                 }
 
@@ -700,17 +699,17 @@ namespace CytaTix
 
             if (yearexport)
             {
-                // The short date is in the current culture. If it contains '/', Path.Combine
-                // treats it as subfolders and Save fails. Hour, minute and second have no padding,
-                // so 1:23:4 and 12:3:4 both give "1234".
-                string path = Path.Combine(Vars.pdf_path, "Export_" + car + "_" + DateTime.Now.ToShortDateString() + "_" + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + ".pdf");
+                // The short date is in the current culture, with any '/' turned into '-' so that
+                // it is not read as subfolders. Hour, minute and second have no padding, so
+                // 1:23:4 and 12:3:4 both give "1234".
+                string path = Path.Combine(Vars.pdf_path, "Export_" + car + "_" + DateTime.Now.ToShortDateString().Replace('/', '-') + "_" + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + ".pdf");
                 renderer.PdfDocument.Save(path);
                 if(Vars.openPDFPath)
                     System.Diagnostics.Process.Start("explorer.exe", Path.GetDirectoryName(path));
             }
             else
             {
-                string path = Path.Combine(Vars.pdf_path, "Export_" + car + "_" + month + "_" + DateTime.Now.ToShortDateString() + "_" + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + ".pdf");
+                string path = Path.Combine(Vars.pdf_path, "Export_" + car + "_" + month + "_" + DateTime.Now.ToShortDateString().Replace('/', '-') + "_" + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + ".pdf");
                 renderer.PdfDocument.Save(path);
                 if (Vars.openPDFPath)
                     System.Diagnostics.Process.Start("explorer.exe", Path.GetDirectoryName(path));
