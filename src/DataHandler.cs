@@ -6,6 +6,7 @@ using PdfSharpCore.Pdf;
 using CytaTix.ListContents;
 using System;
 using System.IO;
+using System.Linq;
 
 namespace CytaTix
 {
@@ -176,8 +177,9 @@ namespace CytaTix
             {
                 // Values are read by position in the order Save wrote them. A parse failure (for
                 // example on the empty AppData.lss that Create makes) jumps to the catch, so
-                // values already assigned stay set and the rest keep their defaults.
-                StreamReader reader = new StreamReader("BELTAZO_Fuelinfo\\AppData\\AppData.lss");
+                // values already assigned stay set and the rest keep their defaults. The using
+                // closes the reader on that path too.
+                using StreamReader reader = new StreamReader("BELTAZO_Fuelinfo\\AppData\\AppData.lss");
                 Vars.darkmode = bool.Parse(reader.ReadLine());
                 Console.WriteLine("Vars.darkmode geladen");
                 Vars.isGridView = bool.Parse(reader.ReadLine());
@@ -640,12 +642,14 @@ namespace CytaTix
 
             try
             {
-                // Cars.fi is merged, not copied. The source car list is put in front of the one
-                // already at the destination, so both sets of cars survive. If the destination has
-                // no Cars.fi, the read throws and is only logged, and the plain file copy below
-                // then supplies it. The same step also runs for every subfolder and just logs
-                // there when neither side has the file.
-                File.WriteAllText(destinationDir + "\\Cars.fi", File.ReadAllText(sourceDir + "\\Cars.fi") + File.ReadAllText(destinationDir + "\\Cars.fi"));
+                // Cars.fi is merged, not copied. The source cars whose name is not yet at the
+                // destination are put in front of the ones already there, so both sets of cars
+                // survive and none is listed twice. If the destination has no Cars.fi, the read
+                // throws and is only logged, and the plain file copy below then supplies it. The
+                // same step also runs for every subfolder and just logs there when neither side
+                // has the file.
+                string[] destinationCars = File.ReadAllLines(destinationDir + "\\Cars.fi");
+                File.WriteAllLines(destinationDir + "\\Cars.fi", File.ReadAllLines(sourceDir + "\\Cars.fi").Chunk(3).Where(car => !destinationCars.Chunk(3).Any(d => d[0] == car[0])).SelectMany(car => car).Concat(destinationCars));
             }
             catch (Exception ex)
             {

@@ -91,6 +91,8 @@ namespace CytaTix.Tests
             Assert.False(Vars.darkmode);
             Assert.Equal("BELTAZO_Fuelinfo/BackUps", Vars.backup_path);
             Assert.Empty(Vars.cars_list);
+            // The reader must be closed, or a later Save on Windows fails while it is open.
+            using (new FileStream("BELTAZO_Fuelinfo/AppData/AppData.lss", FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
         }
 
         [Fact]
@@ -148,6 +150,26 @@ namespace CytaTix.Tests
             Assert.False(Directory.Exists("BELTAZO_Fuelinfo/AppData"));
             Assert.True(File.Exists(copy));
             Assert.True(Directory.Exists("BELTAZO_Fuelinfo/Exports"));
+        }
+
+        [Fact]
+        public void Import_merges_a_backup_of_the_same_cars_without_listing_them_twice()
+        {
+            Vars.cars_list.Add(new Cars_Content { Name = "Golf", Image = "", Verbrauch = "0l" });
+            DataHandler.Save();
+            DataHandler.CreateBackUp();
+            string backup = Path.GetDirectoryName(Directory.GetFiles(Vars.backup_path, "Cars.fi", SearchOption.AllDirectories).Single());
+            Vars.cars_list.Add(new Cars_Content { Name = "Polo", Image = "", Verbrauch = "0l" });
+            DataHandler.Save();
+            File.CreateSymbolicLink(backup + "\\Cars.fi", Path.GetFullPath(Path.Combine(backup, "Cars.fi")));
+            File.CreateSymbolicLink("BELTAZO_Fuelinfo/AppData\\Cars.fi", Path.GetFullPath("BELTAZO_Fuelinfo/AppData/Cars.fi"));
+
+            // The merge step of DataHandler.Import, which then restarts the program.
+            DataHandler.CopyDirectory(backup, "BELTAZO_Fuelinfo/AppData", true);
+            Vars.cars_list.Clear();
+            DataHandler.Load();
+
+            Assert.Equal(new[] { "Golf", "Polo" }, Vars.cars_list.Select(c => c.Name));
         }
 
         static string CellText(Table table, int row, int cell)
