@@ -39,10 +39,10 @@ namespace CytaTix
         {
             if (!isedit)
             {
-                // Fields are only checked for being non-empty. float.Parse still runs on the raw
-                // text.
-                if (dp_1.Text.Length >= 1 && TB_input_tank_volume.Text.Length >= 1 && TB_input_tank_volume_price.Text.Length >= 1 &&
-                TB_input_km.Text.Length >= 1)
+                // The date must be set and each number field must parse as a float, so float.Parse
+                // below cannot throw.
+                if (dp_1.Text.Length >= 1 && float.TryParse(TB_input_tank_volume.Text, out _) && float.TryParse(TB_input_tank_volume_price.Text, out _) &&
+                float.TryParse(TB_input_km.Text, out _))
                 {
 
                     // Derived values, e.g. 40 l, 60 price, 500 km: Price_p_l 1.5, KM_p_l 12.5,
@@ -75,8 +75,8 @@ namespace CytaTix
             }
             else
             {
-                if (dp_1.Text.Length >= 1 && TB_input_tank_volume.Text.Length >= 1 && TB_input_tank_volume_price.Text.Length >= 1 &&
-                TB_input_km.Text.Length >= 1)
+                if (dp_1.Text.Length >= 1 && float.TryParse(TB_input_tank_volume.Text, out _) && float.TryParse(TB_input_tank_volume_price.Text, out _) &&
+                float.TryParse(TB_input_km.Text, out _))
                 {
                     // Edits the entry in place with the same formulas as the add branch, so the
                     // stored and derived fields stay consistent.
