@@ -32,12 +32,12 @@ namespace CytaTix
         private void save_btn_Click(object sender, RoutedEventArgs e)
         {
 
-            // comp turns false if any car already has this exact name (case-sensitive string ==).
-            // Only the add branch consults it.
+            // comp turns false if any other car already has this exact name (case-sensitive
+            // string ==). In edit mode the edited car itself is skipped.
             bool comp = true;
             foreach (var i in Vars.cars_list)
             {
-                if (i.Name == TB_Name.Text)
+                if (i.Name == TB_Name.Text && !(isEdit && i == Vars.cars_list[index]))
                 {
                     comp = false;
                     break;
@@ -75,7 +75,12 @@ namespace CytaTix
                 }
                 else
                 {
-                    if (TB_Name.Text.Length > 0 && TB_Name.Text != null)
+                    if (!comp)
+                    {
+                        TellBox n = new TellBox("This name has already been assigned!", "Fail to execute task!");
+                        n.ShowDialog();
+                    }
+                    else if (TB_Name.Text.Length > 0 && TB_Name.Text != null)
                     {
                         // Runs before the list entry is renamed, because the old name is read from
                         // the list. Swapping the order would pass the new name twice.

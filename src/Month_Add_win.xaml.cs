@@ -185,11 +185,11 @@ namespace CytaTix
         private void save_btn_Click(object sender, RoutedEventArgs e)
         {
             // Entries match only by the exact "<month> <year>" text that the combo box and year
-            // box compose.
+            // box compose. In edit mode the edited entry itself is no duplicate.
             bool dupe = false;
             for(int i = 0; i < Vars.month_list.Count; i++)
             {
-                if (Vars.month_list[i].Month == $"{CB_M.Text} {TB_Year.Text}")
+                if (Vars.month_list[i].Month == $"{CB_M.Text} {TB_Year.Text}" && !(isedit && i == index))
                 {
                     dupe = true;
                     break;
@@ -223,7 +223,12 @@ namespace CytaTix
             }
             else
             {
-                if (CB_M.SelectedIndex >= 1 && TB_Year.Text != "")
+                if (dupe)
+                {
+                    TellBox tellbox = new TellBox("This month has already been assigned!", "Fehler beim hinzufügen vom neuem Element");
+                    tellbox.ShowDialog();
+                }
+                else if (CB_M.SelectedIndex >= 1 && TB_Year.Text != "")
                 {
                     // This must run before Month is overwritten, since it receives the old name as
                     // its second argument.
