@@ -94,8 +94,9 @@ namespace CytaTix
                         }
                         // This is the mean price per litre of one month for one car. The same
                         // month header appears once for each car, so ItemsPPL_ram can hold
-                        // duplicate headers.
-                        ItemsPPL_ram.Add(new Item { Header = j.Month, Value = (CGRes / Vars.data_list.Count) });                  
+                        // duplicate headers. A month with no fuel entry has no price.
+                        if (Vars.data_list.Count > 0)
+                            ItemsPPL_ram.Add(new Item { Header = j.Month, Value = (CGRes / Vars.data_list.Count) });                  
                     }
                     KmGes+= overallKm;
                     pieVals.Add(new pie_diagram_content { 
@@ -251,10 +252,10 @@ namespace CytaTix
                     monthVolMax = Math.Max(monthVolMax, volPerMonth);
                 }
 
-                // All three averages are per fuel entry, not per month.
-                AVGVol_TB.Text = Math.Round((gesGesVol/gesGesData),3).ToString() + "L";
-                AVGPrice_TB.Text = Math.Round((gesGesPrice / gesGesData), 2).ToString()+"€";
-                AVG_KM_TB.Text = Math.Round((KmGes / gesGesData), 3).ToString() + "km";
+                // All three averages are per fuel entry, not per month; with no entry they are 0.
+                AVGVol_TB.Text = Math.Round((gesGesVol/Math.Max(gesGesData, 1)),3).ToString() + "L";
+                AVGPrice_TB.Text = Math.Round((gesGesPrice / Math.Max(gesGesData, 1)), 2).ToString()+"€";
+                AVG_KM_TB.Text = Math.Round((KmGes / Math.Max(gesGesData, 1)), 3).ToString() + "km";
 
                 ActiveMonth_TB.Text = activeMonth;
 
@@ -477,8 +478,9 @@ namespace CytaTix
             else
             {
                 // With fewer than four entries the divisor is the number of differences. A single
-                // entry gives 0/0, which is NaN in double arithmetic.
-                diff = diff / (b.Count-1);
+                // entry has none, so its forecast step stays 0.
+                if (b.Count > 1)
+                    diff = diff / (b.Count-1);
             }
 
             try
@@ -670,7 +672,7 @@ namespace CytaTix
             double y0 = h / 2;
 
             //radius
-            double r = w / 2;
+            double r = Math.Min(w, h) / 2;
 
             SourceUpdate();
 
@@ -735,7 +737,7 @@ namespace CytaTix
             }
             else
             {
-                double wh = 0;
+                double wh = w;
                 double margin = 0;
                 // The circle diameter is the smaller side. When the canvas is wider than it is
                 // tall, half of the spare width is added to the left margin to centre it.
