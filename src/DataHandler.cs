@@ -520,7 +520,7 @@ namespace CytaTix
             {
                 System.Collections.Generic.List<FuelData_Content> list = new System.Collections.Generic.List<FuelData_Content>();
 
-                StreamReader inputFile = new StreamReader(path + "/tanklist.lss");
+                using StreamReader inputFile = new StreamReader(path + "/tanklist.lss");
 
                 while (!inputFile.EndOfStream)
                 {
