@@ -649,7 +649,8 @@ namespace CytaTix
                 // same step also runs for every subfolder and just logs there when neither side
                 // has the file.
                 string[] destinationCars = File.ReadAllLines(destinationDir + "\\Cars.fi");
-                File.WriteAllLines(destinationDir + "\\Cars.fi", File.ReadAllLines(sourceDir + "\\Cars.fi").Chunk(3).Where(car => !destinationCars.Chunk(3).Any(d => d[0] == car[0])).SelectMany(car => car).Concat(destinationCars));
+                string[] destinationNames = destinationCars.Where((line, n) => n % 3 == 0).ToArray();
+                File.WriteAllLines(destinationDir + "\\Cars.fi", File.ReadAllLines(sourceDir + "\\Cars.fi").Chunk(3).Where(car => !destinationNames.Contains(car[0])).SelectMany(car => car).Concat(destinationCars));
             }
             catch (Exception ex)
             {
