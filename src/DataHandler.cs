@@ -249,19 +249,19 @@ namespace CytaTix
         /// The rename does nothing if the source is missing. If the target name already exists,
         /// Directory.Move or File.Move throws, and that is caught and only logged.
         /// </summary>
-        public static void Rename_CarMonth(bool isCar, string old, string newn) // REGION Zum umbenennen von Autos/monatsdateien
+        public static void Rename_CarMonth(bool isCar, string oldName, string newName) // REGION Zum umbenennen von Autos/monatsdateien
         {
             try
             {
                 if (isCar)
                 {
-                    if (Directory.Exists("BELTAZO_Fuelinfo/AppData/Cars/" + old))
-                        Directory.Move("BELTAZO_Fuelinfo/AppData/Cars/" + old, "BELTAZO_Fuelinfo/AppData/Cars/" + newn);
+                    if (Directory.Exists("BELTAZO_Fuelinfo/AppData/Cars/" + oldName))
+                        Directory.Move("BELTAZO_Fuelinfo/AppData/Cars/" + oldName, "BELTAZO_Fuelinfo/AppData/Cars/" + newName);
                 }
                 else
                 {
-                    if (File.Exists("BELTAZO_Fuelinfo/AppData/Cars/" + Vars.currentCar + "/Entries/" + old + ".entry"))
-                        File.Move("BELTAZO_Fuelinfo/AppData/Cars/" + Vars.currentCar + "/Entries/" + old + ".entry", "BELTAZO_Fuelinfo/AppData/Cars/" + Vars.currentCar + "/Entries/" + newn + ".entry");
+                    if (File.Exists("BELTAZO_Fuelinfo/AppData/Cars/" + Vars.currentCar + "/Entries/" + oldName + ".entry"))
+                        File.Move("BELTAZO_Fuelinfo/AppData/Cars/" + Vars.currentCar + "/Entries/" + oldName + ".entry", "BELTAZO_Fuelinfo/AppData/Cars/" + Vars.currentCar + "/Entries/" + newName + ".entry");
                 }
             }
             catch (Exception ex)
@@ -544,66 +544,64 @@ namespace CytaTix
                     // in a format this culture accepts, or the import throws. Nothing in this
                     // method catches that exception.
                     DateTime dt = DateTime.Parse(item.Date);
-                    string _c = "", _r = "";
+                    string month = "", monthName = "";
 
                     switch (dt.Month)
                     {
                         case 1:
-                            _c = "Januar";
+                            month = "Januar";
                             break;
                         case 2:
-                            _c = "Februar";
+                            month = "Februar";
                             break;
                         case 3:
-                            _c = "März";
+                            month = "März";
                             break;
                         case 4:
-                            _c = "April";
+                            month = "April";
                             break;
                         case 5:
-                            _c = "Mai";
+                            month = "Mai";
                             break;
                         case 6:
-                            _c = "Juni";
+                            month = "Juni";
                             break;
                         case 7:
-                            _c = "Juli";
+                            month = "Juli";
                             break;
                         case 8:
-                            _c = "August";
+                            month = "August";
                             break;
                         case 9:
-                            _c = "September";
+                            month = "September";
                             break;
                         case 10:
-                            _c = "Oktober";
+                            month = "Oktober";
                             break;
                         case 11:
-                            _c = "November";
+                            month = "November";
                             break;
                         case 12:
-                            _c = "Dezember";
+                            month = "Dezember";
                             break;
                     }
-                    // _r keeps the bare month name for the image file name, and _c becomes the
-                    // display and file key, for example "März 2021".
-                    _r = _c;
+                    // monthName stays the bare month name for the image file name, and month becomes
+                    // the display and file key, for example "März 2021".
+                    monthName = month;
 
-                    _c += " " + dt.Year.ToString();
+                    month += " " + dt.Year.ToString();
 
                     // Reloads this month's entries into data_list before the old entry is
                     // appended. That is how entries already in the month, and earlier imported
                     // ones, survive the SaveMonth call below.
-                    LoadCreate_Month(_c);
+                    LoadCreate_Month(month);
 
-                    // Exists is true when the month is not yet listed. The flag name reads the
-                    // other way round.
-                    bool Exists = true;
-                    foreach (Month_Content item2 in Vars.month_list.ToArray())
+                    bool isNewMonth = true;
+                    foreach (Month_Content listedMonth in Vars.month_list.ToArray())
                     {
-                        if (item2.Month == _c) { Exists = false; break; }
+                        if (listedMonth.Month == month) { isNewMonth = false; break; }
                     }
-                    if (Exists) Vars.month_list.Add(new Month_Content { Image = "img/Months/Bild_" + _r + ".jpg", Result = "0L", Month = _c });
+                    if (isNewMonth) Vars.month_list.Add(new Month_Content { Image = "img/Months/Bild_" + monthName + ".jpg", Result = "0L", Month = month });
 
                     // months.fi is rewritten once per imported entry, not once at the end.
                     SaveCar(car);
@@ -614,7 +612,7 @@ namespace CytaTix
 
                     Console.WriteLine(Vars.data_list.Count.ToString() + "_|");
 
-                    SaveMonth(_c);
+                    SaveMonth(month);
                 }
 
                 TellBox tell = new TellBox("Import was executed successfully.", "No Error during execution");
@@ -966,51 +964,51 @@ namespace CytaTix
                         // never divides by zero.
                         if (col == Vars.data_list.Count - 1 && Vars.data_list.Count > 0)
                         {
-                            Row row75 = table.AddRow();
-                            row75.HeightRule = RowHeightRule.Exactly;
-                            row75.Height = 20;
-                            row75.Cells[0].AddParagraph("Average");
-                            row75.Cells[0].Format.Font.Bold = true;
-                            row75.Cells[0].Shading.Color = Colors.LightGray;
-                            row75.Cells[0].VerticalAlignment = VerticalAlignment.Center;
-                            row75.Cells[0].Format.Alignment = ParagraphAlignment.Center;
-                            row75.Cells[0].MergeRight = 0;
-                            row75.Cells[0].MergeDown = 0;
-                            row75.Cells[1].AddParagraph((_volume / Vars.data_list.Count) + "L");
-                            row75.Cells[1].Format.Font.Bold = true;
-                            row75.Cells[1].Shading.Color = Colors.LightGray;
-                            row75.Cells[1].VerticalAlignment = VerticalAlignment.Center;
-                            row75.Cells[1].Format.Alignment = ParagraphAlignment.Right;
-                            row75.Cells[1].MergeRight = 0;
-                            row75.Cells[1].MergeDown = 0;
-                            row75.Cells[2].AddParagraph((_price / Vars.data_list.Count) + "€");
-                            row75.Cells[2].Format.Font.Bold = true;
-                            row75.Cells[2].Shading.Color = Colors.LightGray;
-                            row75.Cells[2].VerticalAlignment = VerticalAlignment.Center;
-                            row75.Cells[2].Format.Alignment = ParagraphAlignment.Right;
-                            row75.Cells[2].MergeRight = 0;
-                            row75.Cells[2].MergeDown = 0;
-                            row75.Cells[3].AddParagraph((_km / Vars.data_list.Count).ToString());
-                            row75.Cells[3].Format.Font.Bold = true;
-                            row75.Cells[3].Shading.Color = Colors.LightGray;
-                            row75.Cells[3].VerticalAlignment = VerticalAlignment.Center;
-                            row75.Cells[3].Format.Alignment = ParagraphAlignment.Right;
-                            row75.Cells[3].MergeRight = 0;
-                            row75.Cells[3].MergeDown = 0;
-                            row75.Cells[4].AddParagraph((_price_p_l / Vars.data_list.Count) + "€");
-                            row75.Cells[4].Format.Font.Bold = true;
-                            row75.Cells[4].Shading.Color = Colors.LightGray;
-                            row75.Cells[4].VerticalAlignment = VerticalAlignment.Center;
-                            row75.Cells[4].Format.Alignment = ParagraphAlignment.Right;
-                            row75.Cells[4].MergeRight = 0;
-                            row75.Cells[4].MergeDown = 0;
-                            row75.Cells[5].AddParagraph((_verbrauch / Vars.data_list.Count).ToString() + "L");
-                            row75.Cells[5].Format.Font.Bold = true;
-                            row75.Cells[5].Shading.Color = Colors.LightGray;
-                            row75.Cells[5].VerticalAlignment = VerticalAlignment.Center;
-                            row75.Cells[5].Format.Alignment = ParagraphAlignment.Right;
-                            row75.Cells[5].MergeRight = 0;
-                            row75.Cells[5].MergeDown = 0;
+                            Row averageRow = table.AddRow();
+                            averageRow.HeightRule = RowHeightRule.Exactly;
+                            averageRow.Height = 20;
+                            averageRow.Cells[0].AddParagraph("Average");
+                            averageRow.Cells[0].Format.Font.Bold = true;
+                            averageRow.Cells[0].Shading.Color = Colors.LightGray;
+                            averageRow.Cells[0].VerticalAlignment = VerticalAlignment.Center;
+                            averageRow.Cells[0].Format.Alignment = ParagraphAlignment.Center;
+                            averageRow.Cells[0].MergeRight = 0;
+                            averageRow.Cells[0].MergeDown = 0;
+                            averageRow.Cells[1].AddParagraph((_volume / Vars.data_list.Count) + "L");
+                            averageRow.Cells[1].Format.Font.Bold = true;
+                            averageRow.Cells[1].Shading.Color = Colors.LightGray;
+                            averageRow.Cells[1].VerticalAlignment = VerticalAlignment.Center;
+                            averageRow.Cells[1].Format.Alignment = ParagraphAlignment.Right;
+                            averageRow.Cells[1].MergeRight = 0;
+                            averageRow.Cells[1].MergeDown = 0;
+                            averageRow.Cells[2].AddParagraph((_price / Vars.data_list.Count) + "€");
+                            averageRow.Cells[2].Format.Font.Bold = true;
+                            averageRow.Cells[2].Shading.Color = Colors.LightGray;
+                            averageRow.Cells[2].VerticalAlignment = VerticalAlignment.Center;
+                            averageRow.Cells[2].Format.Alignment = ParagraphAlignment.Right;
+                            averageRow.Cells[2].MergeRight = 0;
+                            averageRow.Cells[2].MergeDown = 0;
+                            averageRow.Cells[3].AddParagraph((_km / Vars.data_list.Count).ToString());
+                            averageRow.Cells[3].Format.Font.Bold = true;
+                            averageRow.Cells[3].Shading.Color = Colors.LightGray;
+                            averageRow.Cells[3].VerticalAlignment = VerticalAlignment.Center;
+                            averageRow.Cells[3].Format.Alignment = ParagraphAlignment.Right;
+                            averageRow.Cells[3].MergeRight = 0;
+                            averageRow.Cells[3].MergeDown = 0;
+                            averageRow.Cells[4].AddParagraph((_price_p_l / Vars.data_list.Count) + "€");
+                            averageRow.Cells[4].Format.Font.Bold = true;
+                            averageRow.Cells[4].Shading.Color = Colors.LightGray;
+                            averageRow.Cells[4].VerticalAlignment = VerticalAlignment.Center;
+                            averageRow.Cells[4].Format.Alignment = ParagraphAlignment.Right;
+                            averageRow.Cells[4].MergeRight = 0;
+                            averageRow.Cells[4].MergeDown = 0;
+                            averageRow.Cells[5].AddParagraph((_verbrauch / Vars.data_list.Count).ToString() + "L");
+                            averageRow.Cells[5].Format.Font.Bold = true;
+                            averageRow.Cells[5].Shading.Color = Colors.LightGray;
+                            averageRow.Cells[5].VerticalAlignment = VerticalAlignment.Center;
+                            averageRow.Cells[5].Format.Alignment = ParagraphAlignment.Right;
+                            averageRow.Cells[5].MergeRight = 0;
+                            averageRow.Cells[5].MergeDown = 0;
                         }
 
                         // Runs after every entry, boxing columns 0 to 3 of the second-to-last row,
