@@ -80,7 +80,7 @@ namespace CytaTix
                     //Load all months
                     foreach (Month_Content j in Vars.month_list)
                     {
-                        double CGRes = 0;
+                        double pricePerLitreSum = 0;
                         Vars.currentMonth = j.Month;
                         DataHandler.LoadCreate_Month(j.Month);
 
@@ -89,14 +89,14 @@ namespace CytaTix
                         {
                             gesGesVol += k.Volume_l;
                             gesGesPrice += k.Price;
-                            CGRes += k.Price_p_l;
+                            pricePerLitreSum += k.Price_p_l;
                             overallKm += k.KM;
                         }
                         // This is the mean price per litre of one month for one car. The same
                         // month header appears once for each car, so ItemsPPL_ram can hold
                         // duplicate headers. A month with no fuel entry has no price.
                         if (Vars.data_list.Count > 0)
-                            ItemsPPL_ram.Add(new Item { Header = j.Month, Value = (CGRes / Vars.data_list.Count) });                  
+                            ItemsPPL_ram.Add(new Item { Header = j.Month, Value = (pricePerLitreSum / Vars.data_list.Count) });                  
                     }
                     KmGes+= overallKm;
                     pieVals.Add(new pie_diagram_content { 
@@ -115,7 +115,7 @@ namespace CytaTix
                 for (int i = 0; i < ItemsPPL_ram.Count; i++)
                 {
                     Console.WriteLine(ItemsPPL_ram[i].Header + " i");
-                    bool found=true;
+                    bool isNewHeader=true;
 
                     foreach(Item j in ItemsPPL)
                     {
@@ -127,12 +127,12 @@ namespace CytaTix
                             // yet.
                             j.Value = (j.Value + ItemsPPL_ram[i].Value)/2;
                             Console.WriteLine("header = header");
-                            found = false;
+                            isNewHeader = false;
                             break;
                         }
                     }
                     
-                    if(found)
+                    if(isNewHeader)
                     {
                         
                         ItemsPPL.Add(new Item { Header = ItemsPPL_ram[i].Header, Value = ItemsPPL_ram[i].Value});
@@ -151,8 +151,8 @@ namespace CytaTix
                 //Find max km
 
                 //pie diagram variables
-                double maxPPL = 0;
-                string muC="";
+                double maxKm = 0;
+                string mostUsedCar="";
                 for (int i = 0; i < pieVals.Count; i++)
                 {
                     Console.WriteLine(pieVals[i].Percentage + "   " + KmGes.ToString()+"\n");
@@ -175,14 +175,14 @@ namespace CytaTix
 
                     // The comparison is strict, so on equal distance the car that comes first in
                     // the list stays the most used one.
-                    if (pieVals[i].Percentage>maxPPL)
+                    if (pieVals[i].Percentage>maxKm)
                     {
-                        muC = pieVals[i].Title;
+                        mostUsedCar = pieVals[i].Title;
                     }
-                    maxPPL = Math.Max(maxPPL, pieVals[i].Percentage);
+                    maxKm = Math.Max(maxKm, pieVals[i].Percentage);
                 }
-                muc_Car_TB.Text = muC;
-                muc_CarKM_TB.Text = Math.Round(maxPPL, 3).ToString() + "km";
+                muc_Car_TB.Text = mostUsedCar;
+                muc_CarKM_TB.Text = Math.Round(maxKm, 3).ToString() + "km";
                 // Only the price chart is repainted here. Paint_PieChart is called only from
                 // pie_border_SizeChanged, so the pie uses activeCars from the last resize.
                 PaintPriceChart();
@@ -347,7 +347,7 @@ namespace CytaTix
 
                 // The canvas grows with the number of bars, and the ScrollViewer scrolls sideways
                 // once it is wider than the border. Example: 12 bars give 75 + 12*55 = 735 px.
-                int width = ((int)(5 * s) + ItemsCar.Count * bar_w) + ItemsCar.Count * b_distance;
+                int width = ((5 * s) + ItemsCar.Count * bar_w) + ItemsCar.Count * b_distance;
                 maincanvas.Width = width;
                 maincanvas.Height = height;
 
@@ -437,10 +437,8 @@ namespace CytaTix
             pricecanvas.Children.Clear();
 
             MonthAndYear m = new MonthAndYear();
-            List<MonthAndYear> a = new List<MonthAndYear>();
+            List<MonthAndYear> a = m.SortMonthAndYear(ItemsPPL);
             List<Item> b = new List<Item>();
-
-            a = m.SortMonthAndYear(ItemsPPL);
 
             // b holds a in reverse order, so b[0] is the last entry that SortMonthAndYear
             // returned. The forecast is built from that end.
@@ -488,8 +486,7 @@ namespace CytaTix
                 // With an empty b, b[0] throws. The exception is caught, and the chart is drawn
                 // without a "Next Month" bar.
                 Console.WriteLine("PPL Next Month: " + (b[0].Value + diff).ToString());
-                double temp = b[0].Value + diff;
-                b.Insert(0, new Item { Header = "Next Month", Value = temp });
+                b.Insert(0, new Item { Header = "Next Month", Value = b[0].Value + diff });
             }
             catch (Exception ex)
             {
@@ -566,7 +563,7 @@ namespace CytaTix
                 //Vertical multiplicator
                 double mult = (max / vAmountHeight) / l_distance;
 
-                int width = ((int)(5 * s) + b.Count * bar_w) + b.Count * b_distance;
+                int width = ((5 * s) + b.Count * bar_w) + b.Count * b_distance;
                 pricecanvas.Width = width;
                 pricecanvas.Height = height;
 
@@ -603,7 +600,7 @@ namespace CytaTix
                     // inside the bar.
                     if (d == 0)
                     {
-                        Rectangle rect = new Rectangle() { Fill = new SolidColorBrush(Color.FromRgb(((byte)52), ((byte)152), ((byte)219))), Width = bar_w, Height = (k.Value / mult), ToolTip = k.Header + "\n" + k.Value + "L", RadiusX = 5, RadiusY = 5, };
+                        Rectangle rect = new Rectangle() { Fill = new SolidColorBrush(Color.FromRgb(52, 152, 219)), Width = bar_w, Height = (k.Value / mult), ToolTip = k.Header + "\n" + k.Value + "L", RadiusX = 5, RadiusY = 5, };
                         pricecanvas.Children.Add(rect);
 
                         Canvas.SetLeft(rect, posX);
