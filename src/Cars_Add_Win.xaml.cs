@@ -32,14 +32,14 @@ namespace CytaTix
         private void save_btn_Click(object sender, RoutedEventArgs e)
         {
 
-            // comp turns false if any other car already has this exact name (case-sensitive
+            // nameIsFree turns false if any other car already has this exact name (case-sensitive
             // string ==). In edit mode the edited car itself is skipped.
-            bool comp = true;
+            bool nameIsFree = true;
             foreach (var i in Vars.cars_list)
             {
                 if (i.Name == TB_Name.Text && !(isEdit && i == Vars.cars_list[index]))
                 {
-                    comp = false;
+                    nameIsFree = false;
                     break;
 
                 }
@@ -49,7 +49,7 @@ namespace CytaTix
                     // A name is required. The image path may stay empty.
                     if (TB_Name.Text.Length > 0 && TB_Name.Text!=null)
                     {
-                        if (comp)
+                        if (nameIsFree)
                         {
                             // A new car starts with the consumption text "0l".
                             Vars.cars_list.Add(new ListContents.Cars_Content()
@@ -75,7 +75,7 @@ namespace CytaTix
                 }
                 else
                 {
-                    if (!comp)
+                    if (!nameIsFree)
                     {
                         TellBox n = new TellBox("This name has already been assigned!", "Fail to execute task!");
                         n.ShowDialog();

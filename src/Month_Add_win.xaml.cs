@@ -111,11 +111,11 @@ namespace CytaTix
         /// Edit mode: index must be a valid position in Vars.month_list, because the Image read
         /// below sits outside the try.
         /// </summary>
-        public Month_Add_win(string title, int index1 ,bool allowedit)
+        public Month_Add_win(string title, int index, bool isedit)
         {
             InitializeComponent();
-            index = index1;
-            isedit = allowedit;
+            this.index = index;
+            this.isedit = isedit;
             this.Title = title;
 
             string Month = "";
@@ -277,7 +277,7 @@ namespace CytaTix
                     TB_img.Text = $"img/Months/Bild_{CB_M.Text}.jpg";
                     break;
                 case "September":
-                    TB_img.Text = $"img/Months/Bild_september.jpg";
+                    TB_img.Text = "img/Months/Bild_september.jpg";
                     break;
                 case "Oktober":
                     TB_img.Text = $"img/Months/Bild_{CB_M.Text}.jpg";
